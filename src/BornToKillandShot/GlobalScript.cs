@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace BornToKillandShot
+{
+	/// <summary>
+	/// Declares no members.
+	/// </summary>
+	public class GlobalScript  {
+	}
+}
