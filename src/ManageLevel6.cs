@@ -101,7 +101,7 @@ public class ManageLevel6 : MonoBehaviour
         this.backmusic.SetActive(GlobalInfo.MainGameInfo.musicFlag);
         if (this.helicopter)
         {
-            this.helicopter.GetComponent<HeliBehaviour>().health = 100f;
+            this.helicopter.GetComponent<FighterBehaviour>().health = 100f;
         }
     }
 
