@@ -38,13 +38,14 @@ public static class Scene
     };
 
     // What a blank object carries when its name says more than its type: the exhibit camera is the main
-    // camera until play, the UI root holds the UI camera that ManageLevel6's pause turns on, and the
-    // action camera is the kill camera.
+    // camera until play, the UI root holds the UI camera that ManageLevel6's pause turns on, the action
+    // camera is the kill camera, and a fighter's smoke is the particle system it sizes.
     static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
     {
         ["exhibitoncamera"] = new[] { typeof(Camera) },
         ["uiroot"] = new[] { typeof(Camera) },
         ["actioncamera"] = new[] { typeof(Camera), typeof(AS_ActionCamera) },
+        ["smoke"] = new[] { typeof(ParticleSystem) },
     };
 
     static readonly string[] StartOff = { "levelClear", "levelFail", "uiroot", "pausepanel", "uianchor", "pausebutton", "backmusic" };
