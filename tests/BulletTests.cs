@@ -11,8 +11,7 @@ public class BulletTests : GameTest
     public BulletTests()
     {
         gameManager = new GameObject("GameManager");
-        var view = new GameObject("view") { tag = "MainCamera" };
-        view.AddComponent<Camera>();
+        MainCamera();
         GameObject bullet = EngineHost.Prefab("Bullet");
         bullet.AddComponent<AS_Bullet>();
         gun = new GameObject("gun").AddComponent<Gun>();
@@ -50,6 +49,8 @@ public class BulletTests : GameTest
         Fire();
         Assert.Equal(0, enemy.hp);
         Assert.True(results[0].shootstate);
+        Fire();
+        Assert.Single(results);   // a hit after death counts for nothing
         Assert.Equal(40f, soldier.health);   // behind the first zone, untouched
 
         Object.Destroy(enemy.gameObject);

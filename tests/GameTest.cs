@@ -39,5 +39,12 @@ public abstract class GameTest : IDisposable
     protected static object Get(object owner, string field) =>
         owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(owner);
 
+    protected static GameObject MainCamera()
+    {
+        var view = new GameObject("view") { tag = "MainCamera" };
+        view.AddComponent<Camera>();
+        return view;
+    }
+
     protected static int Count(string name) => EngineHost.Objects.Count(g => g.name == name);
 }
