@@ -200,7 +200,7 @@ namespace UnityEngine
         public static int Range(int min, int max) => max >= min ? min + rng.Next(max - min) : min - rng.Next(min - max);
 
         /// <summary>A float in [min, max], both ends included.</summary>
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (float)(rng.Next(int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min);
 
         public static Vector3 insideUnitSphere
         {
