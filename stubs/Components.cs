@@ -54,7 +54,6 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
         /// <summary>There is no sound device: nothing plays.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
@@ -68,7 +67,7 @@ namespace UnityEngine
     public sealed class GUIText : Behaviour
     {
         public string text = "";
-        public Color color = Color.white;
+        public Color color;
         public Vector2 pixelOffset;
         public int fontSize;
     }
@@ -91,8 +90,7 @@ namespace UnityEngine
     public sealed class Material : Object
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public Material(Shader shader) { this.shader = shader; }
-        public Shader shader { get; }
+        public Material(Shader shader) { }
         public void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
         public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out Texture t) ? t : null;
     }

@@ -105,7 +105,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -317,7 +316,7 @@ namespace UnityEngine
         static float fixedTime;
         static int frameCount, fixedSteps;
 
-        /// <summary>The objects of the scene, children and inactive ones included.</summary>
+        /// <summary>The objects of the scene, children, inactive ones and prefabs included.</summary>
         public static List<GameObject> Objects => objects.Where(g => !g.destroyed).ToList();
 
         /// <summary>A prefab: an object kept out of the scene, whose scripts never run, for Instantiate to clone.</summary>

@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         public Collision(Collider other) { collider = other; }
         public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit

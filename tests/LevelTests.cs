@@ -238,7 +238,7 @@ public class LevelTests : GameTest
         foreach (var soldier in EngineHost.Objects.Select(g => g.GetComponent<SoldierBehaviour>()).Where(s => s != null))
         {
             soldier.groundToAirMissile = missile;
-            soldier.shotPos.transform.LookAt(level.fly.transform);
+            soldier.shotPos.transform.LookAt(level.fly.transform.position);
         }
         Scene.Play("wait:10");
         Assert.Equal("Your F 16 has been destroyed.", level.missfailmessage.text);
