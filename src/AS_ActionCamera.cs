@@ -3,11 +3,24 @@ using UnityEngine;
 /// <summary>
 /// The kill camera. While in action its camera is on, it keeps Length + LengthOffset behind the object
 /// it follows and looks at ObjectLookAt. ActionBullet and SlowmotionNow count real seconds, so the
-/// slowed game does not stretch them.
+/// slowed game does not stretch them. InAction going false ends the action at once, whether its time
+/// ran out or a new shot set it.
 /// </summary>
 public class AS_ActionCamera : MonoBehaviour
 {
-	public bool InAction;
+	public bool InAction
+	{
+		get { return inAction; }
+		set
+		{
+			inAction = value;
+			if (value)
+				return;
+			Follow = HitTarget = Detected = false;
+			LengthOffset = 0;
+			SetCamera(false);
+		}
+	}
 	public GameObject ObjectLookAt;
 	public GameObject ObjectFollowing;
 	public bool Follow;
@@ -17,6 +30,7 @@ public class AS_ActionCamera : MonoBehaviour
 	public float LengthOffset;
 	public float GlideSpeed = 5;
 
+	private bool inAction;
 	private Vector3 glideTo;
 	private bool gliding;
 	private float actionEnd;
@@ -61,11 +75,7 @@ public class AS_ActionCamera : MonoBehaviour
 				Time.timeScale = 1;
 		}
 		if (InAction && Time.realtimeSinceStartup >= actionEnd)
-		{
-			InAction = Follow = HitTarget = Detected = false;
-			LengthOffset = 0;
-			SetCamera(false);
-		}
+			InAction = false;
 		if (!InAction)
 			return;
 		if (Follow && ObjectFollowing)

@@ -10,14 +10,10 @@ public class PlayerTests : GameTest
     [Fact]
     public void Kill_camera_follows_the_bullet_in_slow_motion_turns_to_the_target_then_gives_control_back()
     {
-        var level = Lay<ManageLevel2>("press:playbuttonrelease");
+        var level = Lay<ManageLevel45>("press:playbuttonrelease");
         var cam = level.actioncamera.GetComponent<AS_ActionCamera>();
         GameObject head = level.sitTerror.GetComponentInChildren<Hit_Head>().gameObject;
-        Transform view = Camera.main.transform;
-        view.rotation = Quaternion.LookRotation(head.transform.position - view.position);
-        Input.Tap();
-        EngineHost.Run(0.06f);
-        GameObject bullet = EngineHost.Objects.Single(g => g.activeInHierarchy && g.GetComponent<AS_Bullet>());
+        GameObject bullet = Fire(head.transform.position);
         Assert.True(cam.InAction && cam.Follow);
         Assert.True(cam.GetComponent<Camera>().enabled);
         Assert.Equal(0.1f, Time.timeScale);
@@ -34,6 +30,35 @@ public class PlayerTests : GameTest
         Assert.False(cam.InAction || cam.HitTarget || cam.Detected || cam.Follow);
         Assert.False(cam.GetComponent<Camera>().enabled);
         Assert.Equal(1f, Time.timeScale);
+
+        // A second shot while the kill camera is on starts it over: at another enemy the close-up comes
+        // again, at the sky the camera goes off.
+        bullet = Fire(level.sleepTerror.GetComponentInChildren<Hit_Head>().transform.position);
+        while (bullet) EngineHost.Frame();
+        bullet = Fire(level.newsoldier.GetComponentInChildren<Hit_Head>().transform.position);
+        Assert.True(cam.Follow && !cam.HitTarget && cam.LengthOffset == 0);
+        bool closeUp = false;
+        while (bullet)
+        {
+            closeUp |= cam.Follow && cam.ObjectFollowing == bullet && cam.LengthOffset == -4;
+            EngineHost.Frame();
+        }
+        Assert.True(closeUp && cam.HitTarget);
+        Fire(Camera.main.transform.position + new Vector3(0, 10, 1));
+        Assert.False(cam.GetComponent<Camera>().enabled || cam.InAction || cam.HitTarget || cam.Detected);
+        EngineHost.Run(1);
+        Assert.False(cam.GetComponent<Camera>().enabled);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    // Turns the view to the point, taps and returns the bullet once it flies.
+    static GameObject Fire(Vector3 at)
+    {
+        Transform view = Camera.main.transform;
+        view.rotation = Quaternion.LookRotation(at - view.position);
+        Input.Tap();
+        EngineHost.Run(0.06f);
+        return EngineHost.Objects.Single(g => g.activeInHierarchy && g.GetComponent<AS_Bullet>());
     }
 
     [Fact]
