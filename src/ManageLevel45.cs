@@ -314,6 +314,8 @@ public class ManageLevel45 : MonoBehaviour
             bodyshotcountLB.text = this.bodyshotcount.ToString();
 				levelClear.SetActive(true);
 			missionsuccess=true;
+				PlayerPrefs.SetInt("MaxLevel",Mathf.Max( PlayerPrefs.GetInt("MaxLevel"),4) );
+        GlobalInfo.MainGameInfo.maxLevelIndex =Mathf.Max( PlayerPrefs.GetInt("MaxLevel"),4) ;
 				break;
 			case GlobalInfo.MissionEndState.success_cleared:
 			    appendixcomment="Congratulation!\nGood job";

@@ -329,6 +329,8 @@ public class ManageLevel5 : MonoBehaviour
             bodyshotcountLB.text = this.bodyshotcount.ToString();
                 levelClear.SetActive(true);
 				missionsuccess=true;
+				PlayerPrefs.SetInt("MaxLevel",Mathf.Max( PlayerPrefs.GetInt("MaxLevel"),5) );
+        GlobalInfo.MainGameInfo.maxLevelIndex =Mathf.Max( PlayerPrefs.GetInt("MaxLevel"),5) ;
                 break;
 
             case GlobalInfo.MissionEndState.success_cleared:

@@ -1,5 +1,6 @@
 // The boot and splash scripts and the level managers, played through the scenes the example lays out
 // (jobs 1 to 11).
+using System.IO;
 using System.Linq;
 using GlobalInfo;
 using UnityEngine;
@@ -143,6 +144,12 @@ public class LevelTests : GameTest
         Assert.Equal("Civilain have died", level.appendixfail.text);
         Assert.True(level.peoples.All(p => p.GetComponent<Animation>().IsPlaying("LieDown")));
 
+        level = Lay<ManageLevel45>("press:playbuttonrelease", "head:SitTerror", "head:SleepTerror", "head:NewSoldier", "head:TalkingTerror", "wait:4");
+        Assert.Equal("Excellent!\n Good job", level.appendixsuccess.text);
+        Assert.Equal(4, PlayerPrefs.GetInt("MaxLevel"));
+        Assert.Equal(4, MainGameInfo.maxLevelIndex);
+        File.Delete("PlayerPrefs.txt");
+
         level = Lay<ManageLevel45>("press:playbuttonrelease", "head:SitTerror", "head:SleepTerror", "body:NewSoldier", "head:TalkingTerror", "wait:4");
         Assert.Equal("Congratulation!\nGood job", level.appendixsuccess.text);
         Assert.True(level.levelClear.activeSelf);
@@ -174,7 +181,13 @@ public class LevelTests : GameTest
     [Fact]
     public void Level5_a_clear_saves_level_5_and_the_clock_destroys_the_truck()
     {
-        var level = Lay<ManageLevel5>("wait:10", "head:SitTerrorTruck", "head:SleepTerrorTruck", "body:NewSoldier", "head:SitTerror2", "head:SitTerror3", "wait:4");
+        var level = Lay<ManageLevel5>("wait:10", "head:SitTerrorTruck", "head:SleepTerrorTruck", "head:NewSoldier", "head:SitTerror2", "head:SitTerror3", "wait:4");
+        Assert.Equal("Excellent!\n Good job", level.appendixsuccess.text);
+        Assert.Equal(5, PlayerPrefs.GetInt("MaxLevel"));
+        Assert.Equal(5, MainGameInfo.maxLevelIndex);
+        File.Delete("PlayerPrefs.txt");
+
+        level = Lay<ManageLevel5>("wait:10", "head:SitTerrorTruck", "head:SleepTerrorTruck", "body:NewSoldier", "head:SitTerror2", "head:SitTerror3", "wait:4");
         Assert.Equal("Congratulation!\nGood job", level.appendixsuccess.text);
         Assert.True(level.levelClear.activeSelf);
         Assert.Equal(5, PlayerPrefs.GetInt("MaxLevel"));
