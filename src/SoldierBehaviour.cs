@@ -132,6 +132,12 @@ public class SoldierBehaviour : MonoBehaviour
 
     }
 
+    // A missile's blast: no headshot.
+    public void Damage(float val)
+    {
+        Damage(val, false);
+    }
+
     public void Damage(float val, bool shootState)
     {
         health = health - val;

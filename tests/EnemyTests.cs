@@ -15,6 +15,8 @@ public class EnemyTests : GameTest
         public float taken;
         void Damage(float value) => taken += value;
         void OnDamage(float value) => taken += value;
+        public DeadEnemyResult dead;
+        void DeadResult(DeadEnemyResult result) => dead = result;
     }
 
     static Target Tagged(string tag, float x, float z)
@@ -222,10 +224,19 @@ public class EnemyTests : GameTest
     {
         MainCamera();
         Target tank = Tagged("Tank", 0, 60), soldier = Tagged("Soldier", 10, 60), far = Tagged("Tank", 200, 60), other = Tagged("Untagged", -10, 60);
+        var gameManager = new GameObject("GameManager").AddComponent<Target>();
+        var rifleman = new GameObject("Soldier") { tag = "Soldier", transform = { position = new Vector3(-5, 0, 62) } };
+        rifleman.AddComponent<Collider>();
+        var behaviour = rifleman.AddComponent<SoldierBehaviour>();
+        behaviour.blood_prefab = EngineHost.Prefab("blood_prefab");
+        behaviour.frontDie = behaviour.backDie = EngineHost.Prefab("die");
         Launch(Missile(MoverMissile.MissileInfo.Tomahock), Vector3.forward);
         EngineHost.Run(1);
         Assert.Equal(70f, tank.taken);
         Assert.Equal(70f, soldier.taken);
+        Assert.False(behaviour);
+        Assert.True(gameManager.dead.name == "Soldier" && !gameManager.dead.shootstate);
+        Assert.DoesNotContain("Error", Log.ToString());
         Assert.Equal(0f, far.taken + other.taken);
         Assert.Equal(new Vector3(0, 3, 58), EngineHost.Objects.Single(g => g.name == "blast(Clone)").transform.position);
         Assert.Equal(0, Count("missile(Clone)"));
