@@ -31,8 +31,8 @@ public class PlayerTests : GameTest
         Assert.False(cam.GetComponent<Camera>().enabled);
         Assert.Equal(1f, Time.timeScale);
 
-        // A second shot while the kill camera is on starts it over: at another enemy the close-up comes
-        // again, at the sky the camera goes off.
+        // Another kill turns the kill camera on again; a shot while it is on starts it over: at a third
+        // enemy the close-up comes again, at the sky the camera goes off.
         bullet = Fire(level.sleepTerror.GetComponentInChildren<Hit_Head>().transform.position);
         while (bullet) EngineHost.Frame();
         bullet = Fire(level.newsoldier.GetComponentInChildren<Hit_Head>().transform.position);
