@@ -359,6 +359,7 @@ public class ManageLevel2 : MonoBehaviour
 		Application.LoadLevel(1);
 
 		AudioListener.pause = false;
+		Time.timeScale = 1.0f;
 
 	}
 	
@@ -368,6 +369,7 @@ public class ManageLevel2 : MonoBehaviour
 		Application.LoadLevel(2);
 		
 		AudioListener.pause = false;
+		Time.timeScale = 1.0f;
 	}
 	
 	public void nextbuttonreleased()

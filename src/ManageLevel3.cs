@@ -359,6 +359,7 @@ public class ManageLevel3 : MonoBehaviour
 	public void homebuttonreleased()
 	{
 		AudioListener.pause = false;
+		Time.timeScale = 1.0f;
 		Application.LoadLevel(1);	
 	}
 	
@@ -366,6 +367,7 @@ public class ManageLevel3 : MonoBehaviour
 	{
 		Application.LoadLevel(2);
 		AudioListener.pause = false;
+		Time.timeScale = 1.0f;
 	}
 	
 	public void nextbuttonreleased()

@@ -456,12 +456,14 @@ public class ManageLevel45 : MonoBehaviour
 	public void homebuttonreleased()
 	{
 		AudioListener.pause = false;
+		Time.timeScale = 1f;
 		Application.LoadLevel(1);
 	}
 
     public void replybuttonreleased()
     {
 		AudioListener.pause = false;
+		Time.timeScale = 1f;
     	Application.LoadLevel(2);
     }
 	

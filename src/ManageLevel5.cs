@@ -567,12 +567,14 @@ public class ManageLevel5 : MonoBehaviour
     {
         Application.LoadLevel(1);
         AudioListener.pause = false;
+        Time.timeScale = 1f;
     }
 
     public void replybuttonreleased()
     {
         Application.LoadLevel(2);
         AudioListener.pause = false;
+        Time.timeScale = 1f;
     }
 
     public void pausebuttonreleased()

@@ -386,12 +386,14 @@ public class ManageLevel6 : MonoBehaviour
     {
         // AudioListener.pause is static and outlives the scene, so it is cleared before leaving.
         AudioListener.pause = false;
+        Time.timeScale = 1f;
         Application.LoadLevel(1);
     }
 
     public void replybuttonreleased()
     {
         AudioListener.pause = false;
+        Time.timeScale = 1f;
         Application.LoadLevel(2);
     }
 }

@@ -396,12 +396,14 @@ public class ManageLevel7 : MonoBehaviour
     public void homebuttonreleased()
     {
         AudioListener.pause = false;
+        Time.timeScale = 1f;
         Application.LoadLevel(1);
     }
 
     public void replybuttonreleased()
     {
         AudioListener.pause = false;
+        Time.timeScale = 1f;
         // Reloads scene 2 without touching currentLevel, so the same mission restarts.
         Application.LoadLevel(2);
     }

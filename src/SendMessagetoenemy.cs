@@ -247,11 +247,13 @@ public class SendMessagetoenemy : MonoBehaviour
     {
         Application.LoadLevel(1);
         AudioListener.pause = false;
+        Time.timeScale = 1;
     }
     public void replybuttonreleased()
     {
         Application.LoadLevel(2);
         AudioListener.pause = false;
+        Time.timeScale = 1;
     }
     public void nextbuttonreleased()
     {

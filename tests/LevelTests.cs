@@ -288,7 +288,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Home_replay_and_next_buttons_load_their_scenes()
+    public void Home_replay_and_next_buttons_load_their_scenes_and_unfreeze_a_pause()
     {
         foreach (string manager in Scene.Managers)
         {
@@ -297,8 +297,11 @@ public class LevelTests : GameTest
             Scene.Play("press:pausebuttonreleased");
             Scene.Play("press:homebuttonreleased");
             Assert.Equal(1, Application.loadedLevel);
+            Assert.Equal(1f, Time.timeScale);
+            Scene.Play("press:pausebuttonreleased");
             Scene.Play("press:replybuttonreleased");
             Assert.Equal(2, Application.loadedLevel);
+            Assert.Equal(1f, Time.timeScale);
             Assert.Equal(GameLevel.SecondStage, MainGameInfo.currentLevel);
             Scene.Play("press:nextbuttonreleased");
             Assert.Equal(2, Application.loadedLevel);
