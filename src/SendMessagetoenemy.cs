@@ -95,12 +95,17 @@ public class SendMessagetoenemy : MonoBehaviour
     {
         if (leftmissiontime <= 0 && player.activeSelf) //超时处理
         {
+            if (GlobalInfo.MainGameInfo.missionend == true)
+            {
+                return;
+            }
             player.GetComponent<FPSInputController>().enabled = false;
             player.GetComponent<TouchController>().enabled = false;
             player.GetComponent<GunHanddle>().CurrentGun.enabled = false;
             pausebutton.SetActive(false);
             levelFail.SetActive(true); //failled
             StartCoroutine("showuiroot");
+            GlobalInfo.MainGameInfo.missionend = true;
             return;
         }
         if (player.activeSelf)

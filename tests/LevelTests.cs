@@ -37,7 +37,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Level1_a_headshot_on_the_dog_clears_and_saves_level_1()
+    public void Level1_a_headshot_on_the_dog_clears_and_saves_level_1_and_no_time_over_follows()
     {
         var level = Lay<SendMessagetoenemy>("press:playbuttonrelease", "head:dog", "wait:5");
         Assert.Equal("HeadShot", level.appendixsuccLb.text);
@@ -45,6 +45,8 @@ public class LevelTests : GameTest
         Assert.True(level.uiroot.activeSelf);
         Assert.False(level.dog.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("MaxLevel"));
+        Scene.Play("wait:41");
+        Assert.False(level.levelFail.activeSelf);
     }
 
     [Fact]
