@@ -393,7 +393,7 @@ public class TerrorBehaviour : MonoBehaviour
 				StartCoroutine("movealongPathandTakeAction");
 			}
 		}
-		else if (command.pathType == (int)GlobalInfo.TerroristCommandPathType.HIDE)
+		else if (command.pathType == (int)GlobalInfo.TerroristCommandPathType.HIDE || command.pathType == (int)GlobalInfo.TerroristCommandPathType.RUN)
 		{
 			waypointId = 0;
 			SetWaypoints(command.pathNo, command.pathType);

@@ -63,8 +63,7 @@ public class EnemyTests : GameTest
     {
         var level = Lay<ManageLevel2>("press:playbuttonrelease");
         var terror = level.sitTerror.GetComponent<TerrorBehaviour>();
-        terror.hideawaywaypoints1[0].position += new Vector3(6, 0, 0);
-        level.sitTerror.SendMessage("doCommand", Command((int)TerroristCommandPathType.HIDE));
+        terror.runawaywaypoints1[0].position += new Vector3(6, 0, 0);
         level.sitTerror.SendMessage("doCommand", Command((int)TerroristCommandPathType.RUN));
         Scene.Play("wait:0.5");
         Assert.Equal("", level.appendixfail.text);

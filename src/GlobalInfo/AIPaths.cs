@@ -2,8 +2,8 @@ namespace GlobalInfo
 {
 	/// <summary>
 	/// What a TerrorBehaviour does with an AICommand's pathType: HIDE runs a path and checks at its
-	/// end, ATTACK runs one and attacks, RUN makes the path being run end in an escape, CROUCH freezes,
-	/// LOOKING_AROUND looks around in place and reports FinishCommand.
+	/// end, ATTACK runs one and attacks, RUN runs one and escapes, CROUCH freezes, LOOKING_AROUND looks
+	/// around in place and reports FinishCommand.
 	/// </summary>
 	public enum TerroristCommandPathType
 	{
