@@ -89,7 +89,7 @@ public class ShepheredBehaviour : MonoBehaviour
 		else
 		{
 			isPlayerInMyRange = false;
-			GetComponent<AudioSource>().enabled = true;
+			GetComponent<AudioSource>().enabled = !actionEnded;
 			StopCoroutine("IdleAction");
 		}
 	}

@@ -39,7 +39,9 @@ public class LevelTests : GameTest
     [Fact]
     public void Level1_a_headshot_on_the_dog_clears_and_saves_level_1_and_no_time_over_follows()
     {
-        var level = Lay<SendMessagetoenemy>("press:playbuttonrelease", "head:dog", "wait:5");
+        var level = Lay<SendMessagetoenemy>("press:playbuttonrelease", "head:dog", "wait:1");
+        Assert.False(level.dog.GetComponent<AudioSource>().enabled);
+        Scene.Play("wait:4");
         Assert.Equal("HeadShot", level.appendixsuccLb.text);
         Assert.True(level.levelClear.activeSelf);
         Assert.True(level.uiroot.activeSelf);
@@ -52,8 +54,9 @@ public class LevelTests : GameTest
     [Fact]
     public void Level1_the_second_body_shot_fails()
     {
-        var level = Lay<SendMessagetoenemy>("press:playbuttonrelease", "body:dog");
+        var level = Lay<SendMessagetoenemy>("press:playbuttonrelease", "body:dog", "wait:0.1");
         Assert.Equal("Take headshot!", level.headshottext.text);
+        Assert.True(level.dog.GetComponent<AudioSource>().enabled);
         Assert.False(level.levelFail.activeSelf);
         Scene.Play("body:dog");
         Assert.Equal("BodyShot", level.appendixfailLB.text);
