@@ -83,7 +83,7 @@ public class ShepheredBehaviour : MonoBehaviour
 					currentIndex = 0;
 				}
 				currentWaypoint = idle_waypoints[currentIndex].position;
-				StartCoroutine(IdleAction());
+				StartCoroutine("IdleAction");
 			}
 		}
 		else
