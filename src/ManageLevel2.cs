@@ -109,7 +109,10 @@ public class ManageLevel2 : MonoBehaviour
 			{
 				alarm.fillAmount += Time.deltaTime * 0.1f;
 				if (alarm.fillAmount == 1)
+				{
 					actionStarted = true;
+					curtime = Time.time;
+				}
 			}
 			else
 			{

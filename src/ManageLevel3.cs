@@ -105,7 +105,10 @@ public class ManageLevel3 : MonoBehaviour
 			{
 				alarm.fillAmount += Time.deltaTime * 0.1f;
 				if (alarm.fillAmount == 1)
+				{
 					actionStarted = true;
+					curtime = Time.time;
+				}
 			}
 			else
 			{
