@@ -471,13 +471,13 @@ public class TerrorBehaviour : MonoBehaviour
 		if(false == dead)
 		{
 			dead = true;
+			StopAllCoroutines();
 			StartCoroutine(DeathAction());
 		}
 	}
 	
 	IEnumerator DeathAction()
 	{
-		StopAllCoroutines();
 		moveFlag = false;
 		// Colliders are disabled so the body no longer takes hits or blocks movement.
 		GetComponent<CharacterController>().enabled = false;
