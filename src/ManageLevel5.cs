@@ -161,9 +161,10 @@ public class ManageLevel5 : MonoBehaviour
 		}
 		
 	   int timeleft=9-(int) Time.timeSinceLevelLoad;
-		this.sincelevelload.text= "Mission starts in " +timeleft.ToString() +" seconds...";
+		if(timeleft>=0)
+			this.sincelevelload.text= "Mission starts in " +timeleft.ToString() +" seconds...";
 		
-		if(timeleft==0)
+		if(timeleft==0&&Time.timeScale>0)
 		{
 			playbuttonrelease();
 		}

@@ -79,9 +79,9 @@ public class ManageLevel6 : MonoBehaviour
     }
 
     /// <summary>
-    /// Update calls this on every frame while the countdown reads 0, i.e. from 9.0 to 10.0 seconds
-    /// after load, so each step must be safe to repeat. Helicopter health is reset to 100 on each
-    /// of those frames.
+    /// Update calls this on every unpaused frame while the countdown reads 0, i.e. from 9.0 to 10.0
+    /// seconds after load, so each step must be safe to repeat. Helicopter health is reset to 100 on
+    /// each of those frames.
     /// </summary>
     public void playbuttonrelease()
     {
@@ -153,7 +153,7 @@ public class ManageLevel6 : MonoBehaviour
         if (num >= 0)
         {
             this.sincelevelload.text = "Mission starts in " + num + " seconds...";
-            if (num == 0)
+            if (num == 0 && Time.timeScale > 0f)
             {
                 this.playbuttonrelease();
             }
