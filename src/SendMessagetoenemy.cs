@@ -62,7 +62,10 @@ public class SendMessagetoenemy : MonoBehaviour
         {
             sshand = true;
         }
-        handpic.gameObject.SetActive(false);
+        if (handpic)
+        {
+            handpic.gameObject.SetActive(false);
+        }
         GlobalInfo.MainGameInfo.pauseFlag = true;
         pausebutton.SetActive(false);
     }
