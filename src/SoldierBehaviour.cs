@@ -140,6 +140,10 @@ public class SoldierBehaviour : MonoBehaviour
 
     public void Damage(float val, bool shootState)
     {
+        if (health <= 0.0f)
+        {
+            return;
+        }
         health = health - val;
         if (health <= 0.0f)
         {
