@@ -205,16 +205,16 @@ public class ManageLevel2 : MonoBehaviour
 			return;
 		}
 
-		((FPSInputController)player.GetComponent<FPSInputController>()).enabled = false;
-		((TouchController)player.GetComponent<TouchController>()).enabled = false;
+		player.GetComponent<FPSInputController>().enabled = false;
+		player.GetComponent<TouchController>().enabled = false;
 		player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
 		string appendixtext = string.Empty;
 
 		if (player)
 		{
 			
-			((FPSInputController)player.GetComponent<FPSInputController>()).enabled = false;
-			((TouchController)player.GetComponent<TouchController>()).enabled = false;
+			player.GetComponent<FPSInputController>().enabled = false;
+			player.GetComponent<TouchController>().enabled = false;
 			player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
 		}
 
@@ -422,7 +422,7 @@ public class ManageLevel2 : MonoBehaviour
 		AudioListener.pause = true;
 		Time.timeScale = 0.0f;
 		pausebutton.SetActive(false);
-		((TouchController)player.GetComponent<TouchController>()).enabled = false;
+		player.GetComponent<TouchController>().enabled = false;
 		player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
 
         if(handpic.gameObject && handpic.gameObject.activeSelf)
@@ -442,7 +442,7 @@ public class ManageLevel2 : MonoBehaviour
 		pausepanel.SetActive(false);
 		uianchor.SetActive(true);
 		AudioListener.pause = false;
-		((TouchController)player.GetComponent<TouchController>()).enabled = true;
+		player.GetComponent<TouchController>().enabled = true;
 		pausebutton.SetActive(true);
 
 		player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(true);

@@ -201,15 +201,15 @@ public class ManageLevel3 : MonoBehaviour
 			return;
 		}
 		string appendixtext = string.Empty;
-		((FPSInputController)player.GetComponent<FPSInputController>()).enabled = false;
-		((TouchController)player.GetComponent<TouchController>()).enabled = false;
+		player.GetComponent<FPSInputController>().enabled = false;
+		player.GetComponent<TouchController>().enabled = false;
 		player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
 
 		if (player)
 		{
 			
-			((FPSInputController)player.GetComponent<FPSInputController>()).enabled = false;
-			((TouchController)player.GetComponent<TouchController>()).enabled = false;
+			player.GetComponent<FPSInputController>().enabled = false;
+			player.GetComponent<TouchController>().enabled = false;
 			player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
 		}
 		switch (Endstate)
@@ -413,7 +413,7 @@ public class ManageLevel3 : MonoBehaviour
 
 	public void pausebuttonreleased()
 	{
-		((TouchController)player.GetComponent<TouchController>()).enabled = false;
+		player.GetComponent<TouchController>().enabled = false;
 		actioncamera.SetActive(false);
 		pausepanel.SetActive(true);
 		uianchor.SetActive(false);
@@ -438,7 +438,7 @@ public class ManageLevel3 : MonoBehaviour
 	
 	public void resumebuttonreleased()
 	{
-		((TouchController)player.GetComponent<TouchController>()).enabled = true;
+		player.GetComponent<TouchController>().enabled = true;
 		Time.timeScale = 1.0f; 
 		actioncamera.SetActive(true);
 		pausepanel.SetActive(false);

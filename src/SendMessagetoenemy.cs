@@ -266,7 +266,7 @@ public class SendMessagetoenemy : MonoBehaviour
     public void nextbuttonreleased()
     {
         AudioListener.pause = false;
-        GlobalInfo.MainGameInfo.currentLevel = (GlobalInfo.GameLevel)((int)GlobalInfo.MainGameInfo.currentLevel + 1);
+        GlobalInfo.MainGameInfo.currentLevel++;
         Application.LoadLevel(2);
     }
 }
