@@ -8,7 +8,7 @@ public class AdmobAdListener : MonoBehaviour {
     private void Awake()
     {
         AdmobAdAgent.RetainGameObject(ref _instanceFound, this.gameObject);
-        AdmobAd Ad = AdmobAd.Instance();
+        AdmobAd.Instance();
     }
 
     private void OnEnable()

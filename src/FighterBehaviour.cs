@@ -59,7 +59,7 @@ public class FighterBehaviour : MonoBehaviour {
 			audio.enabled = false;
 			return;
 		} else {
-			GameObject  created = (GameObject)Instantiate (explosion, transform.position, Quaternion.identity);
+			Instantiate (explosion, transform.position, Quaternion.identity);
 			if (health < 70) {
 				if(!smoke.activeSelf) {
 					smoke.SetActive(true);
@@ -71,7 +71,7 @@ public class FighterBehaviour : MonoBehaviour {
 	}
 	IEnumerator DeathAction() {		
 		yield return new WaitForEndOfFrame();
-		GameObject exp = (GameObject)Instantiate(deathExplosion, transform.position, Quaternion.identity);
+		Instantiate(deathExplosion, transform.position, Quaternion.identity);
 		Destroy(gameObject);
 	}
 	void OnGUI() {

@@ -117,8 +117,7 @@ public class ManageLevel2 : MonoBehaviour
 			else
 			{
 				alarm.fillAmount = 1;
-				int temp = (int)leftmissiontime;
-				Utime.text = "" + temp;
+				Utime.text = "" + (int)leftmissiontime;
 				leftmissiontime -= Time.deltaTime;
 			}
 		}

@@ -113,8 +113,7 @@ public class ManageLevel3 : MonoBehaviour
 			else
 			{
 				alarm.fillAmount = 1;
-				int temp = (int)leftmissiontime;
-				Utime.text = "" + temp;
+				Utime.text = "" + (int)leftmissiontime;
 				leftmissiontime -= Time.deltaTime;
 			}
 		}

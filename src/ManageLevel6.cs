@@ -191,7 +191,6 @@ public class ManageLevel6 : MonoBehaviour
         yield return new WaitForSeconds(2f);
         this.uiroot.SetActive(true);
         yield return new WaitForSeconds(1f);
-        yield break;
     }
 
     /// <summary>
@@ -333,14 +332,13 @@ public class ManageLevel6 : MonoBehaviour
                 this.headshottext.color = Color.black;
                 this.bodyshotcount++;
             }
-            string str2 = name;
             // Names match exactly and case-sensitively. Only an enemy's first report sets its
             // result, so a later report cannot turn a body shot into a headshot.
-            if (str2 != null)
+            if (name != null)
             {
-                if (str2 != "UPTerror")
+                if (name != "UPTerror")
                 {
-                    if (str2 == "UPTerror1")
+                    if (name == "UPTerror1")
                     {
                         if (this.upterror1_aliveState)
                         {
@@ -350,7 +348,7 @@ public class ManageLevel6 : MonoBehaviour
                         }
                         return;
                     }
-                    if (str2 == "UPTerror2")
+                    if (name == "UPTerror2")
                     {
                         if (this.upterror2_aliveState)
                         {
@@ -360,7 +358,7 @@ public class ManageLevel6 : MonoBehaviour
                         }
                         return;
                     }
-                    if (str2 != "UPTerror3")
+                    if (name != "UPTerror3")
                     {
                         return;
                     }

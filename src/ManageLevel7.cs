@@ -188,7 +188,6 @@ public class ManageLevel7 : MonoBehaviour
         yield return new WaitForSeconds(2f);
         this.uiroot.SetActive(true);
         yield return new WaitForSeconds(1f);
-        yield break;
     }
 
   /// <summary>
@@ -334,14 +333,13 @@ public class ManageLevel7 : MonoBehaviour
                 this.headshottext.color = Color.black;
                 this.bodyshotcount++;
             }
-            string str2 = name;
             // Names match exactly: "Soldier" and "Soldier1" to "Soldier4". Only a soldier's first
             // report sets its result, so a later report cannot change it.
-            if (str2 != null)
+            if (name != null)
             {
-                if (str2 != "Soldier1")
+                if (name != "Soldier1")
                 {
-                    if (str2 == "Soldier2")
+                    if (name == "Soldier2")
                     {
                         if (this.soldier2_aliveState)
                         {
@@ -351,9 +349,9 @@ public class ManageLevel7 : MonoBehaviour
                         }
                         return;
                     }
-                    if (str2 != "Soldier")
+                    if (name != "Soldier")
                     {
-                        if (str2 == "Soldier3")
+                        if (name == "Soldier3")
                         {
                             if (this.soldier3_aliveState)
                             {
@@ -363,7 +361,7 @@ public class ManageLevel7 : MonoBehaviour
                             }
                             return;
                         }
-                        if (str2 != "Soldier4")
+                        if (name != "Soldier4")
                         {
                             return;
                         }

@@ -223,8 +223,8 @@ public class MoverMissile : MonoBehaviour {
 			if(Physics.Raycast(transform.position,transform.forward,out hit, (rigidbody.velocity * Time.fixedDeltaTime * 2).magnitude)  )
 			{
 				Vector3 pos1 = new Vector3(hit.point.x,hit.point.y+3,hit.point.z);
-				GameObject createEffect = (GameObject)Instantiate(explosion,pos1,Quaternion.identity);
-				GameObject createSkid4 = (GameObject)Instantiate(skid,pos1,Quaternion.identity);
+				Instantiate(explosion,pos1,Quaternion.identity);
+				Instantiate(skid,pos1,Quaternion.identity);
 				//break the tank
 				Collider[] hitColliders = Physics.OverlapSphere(hit.point ,radius);
 				foreach (Collider hits in hitColliders)
@@ -273,8 +273,7 @@ public class MoverMissile : MonoBehaviour {
 					float dirino = Vector3.Dot (Camera.main.transform.forward, (enemylist[i].transform.position - Camera.main.transform.position).normalized);
 					if(enemylist[i] && dirino >0.8f)
 					{
-						float distance2 = 0;
-						distance2 = Vector3.Distance(enemylist[i].transform.position,Camera.main.transform.position);
+						float distance2 = Vector3.Distance(enemylist[i].transform.position,Camera.main.transform.position);
 						if(distance > distance2)
 						{
 							distance = distance2;
@@ -291,14 +290,14 @@ public class MoverMissile : MonoBehaviour {
 						Destroy(this.gameObject);
 						Destroy(target);
 						Destroy(temp);
-						GameObject c = (GameObject)Instantiate(patriotExplosion, transform.position , Quaternion.identity);
+						Instantiate(patriotExplosion, transform.position , Quaternion.identity);
 					}
 				}
 				else{
 						// With no enemy in view the missile self-destructs at once.
 						Destroy(this.gameObject);
 						Destroy(temp);
-					GameObject c = (GameObject)Instantiate(patriotExplosion,transform.position , Quaternion.identity);}
+					Instantiate(patriotExplosion,transform.position , Quaternion.identity);}
 			}
 		}
 	}

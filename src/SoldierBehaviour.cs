@@ -80,7 +80,6 @@ public class SoldierBehaviour : MonoBehaviour
 
                     while (!found)
                     {
-                        tmpIndex = 0;
                         tmpIndex = Random.Range(0, wayPoints.Length);
                         if (tmpIndex != currentIndex || wayPoints.Length < 2)
                         {
@@ -149,16 +148,16 @@ public class SoldierBehaviour : MonoBehaviour
         {
             health = 0.0f;
 
-            GameObject bloodObj = (GameObject)Instantiate(blood_prefab, transform.position + new Vector3(0.0f, 4.0f, 0.0f), Quaternion.identity);
+            Instantiate(blood_prefab, transform.position + new Vector3(0.0f, 4.0f, 0.0f), Quaternion.identity);
             if ((int)Time.time % 2 == 0)
             {
 
-                GameObject frontDieObj = (GameObject)Instantiate(frontDie, transform.position, Quaternion.identity);
+                Instantiate(frontDie, transform.position, Quaternion.identity);
             }
             else
             {
 
-                GameObject backDieObj = (GameObject)Instantiate(backDie, transform.position, Quaternion.identity);
+                Instantiate(backDie, transform.position, Quaternion.identity);
             }
 
             Destroy(gameObject);
@@ -176,7 +175,7 @@ public class SoldierBehaviour : MonoBehaviour
         animation.CrossFade("HoldingWeapon");
         if (inRange == true)
         {
-            GameObject gToAMissile = (GameObject)Instantiate(groundToAirMissile, shotPos.transform.position, shotPos.transform.rotation);
+            Instantiate(groundToAirMissile, shotPos.transform.position, shotPos.transform.rotation);
         }
 
         yield return new WaitForSeconds(shotPeriod);
@@ -195,7 +194,7 @@ public class SoldierBehaviour : MonoBehaviour
 
     IEnumerator IdleShootAction()
     {
-        GameObject gToAMissile = (GameObject)Instantiate(groundToAirMissile, shotPos.transform.position, shotPos.transform.rotation);
+        Instantiate(groundToAirMissile, shotPos.transform.position, shotPos.transform.rotation);
         yield return new WaitForEndOfFrame();
     }
 }

@@ -160,10 +160,10 @@ public class TerrorBehaviour : MonoBehaviour
 			{
 				break;
 			}
-			Vector3 temppos = new Vector3(target.position.x, target.position.y, target.position.z);
-                	transform.rotation = Quaternion.Slerp(shotPos.rotation, Quaternion.LookRotation(temppos - this.shotPos.position), rotInterpolation * Time.fixedDeltaTime);
+			Vector3 targetPos = target.position;
+                	transform.rotation = Quaternion.Slerp(shotPos.rotation, Quaternion.LookRotation(targetPos - this.shotPos.position), rotInterpolation * Time.fixedDeltaTime);
                 	
-			float distance= Vector3.Distance(temppos,this.transform.position);
+			float distance= Vector3.Distance(targetPos,this.transform.position);
 			
 			// A mission time of zero ends the loop without reporting FinishCommand.
 			if (GlobalInfo.MainGameInfo.missiontime == 0)
