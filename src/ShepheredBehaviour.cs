@@ -134,20 +134,18 @@ public class ShepheredBehaviour : MonoBehaviour
 	/// </summary>
 	bool InMyRange()
 	{
-		Vector3 planeToPlayer = Vector3.zero;
+		Vector3 sensorToPlayer = playertransform.position - sensor.position;
 		
-		planeToPlayer = playertransform.position - sensor.position;
-		
-		if(planeToPlayer.magnitude < radius)
+		if(sensorToPlayer.magnitude < radius)
 		{
 			RaycastHit hit;
-			if (Physics.Raycast(sensor.position, planeToPlayer, out hit))
+			if (Physics.Raycast(sensor.position, sensorToPlayer, out hit))
 			{
 				if(hit.collider.tag != "Player")
 					return false;
 				
-				planeToPlayer.Normalize();
-				float angle = Vector3.Angle(planeToPlayer, transform.forward);
+				sensorToPlayer.Normalize();
+				float angle = Vector3.Angle(sensorToPlayer, transform.forward);
 				
 				if(angle < showangle)
 				{
