@@ -149,11 +149,11 @@ public class ManageLevel6 : MonoBehaviour
     {
         // Whole seconds left before the mission starts: at 3.7 s it shows 6, at 9.5 s it shows 0.
         // After 10 s the value is negative and the label stops changing.
-        int num = 9 - (int) Time.timeSinceLevelLoad;
-        if (num >= 0)
+        int timeleft = 9 - (int) Time.timeSinceLevelLoad;
+        if (timeleft >= 0)
         {
-            this.sincelevelload.text = "Mission starts in " + num + " seconds...";
-            if (num == 0 && Time.timeScale > 0f)
+            this.sincelevelload.text = "Mission starts in " + timeleft + " seconds...";
+            if (timeleft == 0 && Time.timeScale > 0f)
             {
                 this.playbuttonrelease();
             }
@@ -201,7 +201,7 @@ public class ManageLevel6 : MonoBehaviour
     {
         if (!GlobalInfo.MainGameInfo.missionend)
         {
-            string empty = string.Empty;
+            string message = string.Empty;
             this.player.GetComponent<FPSInputController>().enabled = false;
             this.player.GetComponent<TouchController>().enabled = false;
             this.player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
@@ -230,7 +230,7 @@ public class ManageLevel6 : MonoBehaviour
                     }
                     this.headshotcountLBfail.text = this.headshotcount.ToString();
                     this.bodyshotcountLBfail.text = this.bodyshotcount.ToString();
-                    empty = "Helicopter has been destroyed.";
+                    message = "Helicopter has been destroyed.";
                     this.levelFail.SetActive(true);
                     break;
 
@@ -257,7 +257,7 @@ public class ManageLevel6 : MonoBehaviour
                     }
                     this.headshotcountLBfail.text = this.headshotcount.ToString();
                     this.bodyshotcountLBfail.text = this.bodyshotcount.ToString();
-                    empty = "Head shots missed.";
+                    message = "Head shots missed.";
                     // The fail screen waits 1.5 s of scaled time here, unlike the immediate screen
                     // when the helicopter is destroyed.
                     base.Invoke("doActiveFail", 1.5f);
@@ -273,7 +273,7 @@ public class ManageLevel6 : MonoBehaviour
                     this.bodyshotcountLB.text = this.bodyshotcount.ToString();
                     this.helicopter.SetActive(false);
                     this.levelClear.SetActive(true);
-                    empty = "Excellent!\n Good job";
+                    message = "Excellent!\n Good job";
                     break;
             }
             if (this.missionsuccess)
@@ -287,8 +287,8 @@ public class ManageLevel6 : MonoBehaviour
             }
             this.pausebutton.SetActive(false);
             // Both labels get the same text; only the panel shown for this outcome displays it.
-            this.missionsuccmessage.text = empty;
-            this.missionfailmessage.text = empty;
+            this.missionsuccmessage.text = message;
+            this.missionfailmessage.text = message;
             GlobalInfo.MainGameInfo.missionend = true;
         }
     }

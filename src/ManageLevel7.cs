@@ -148,11 +148,11 @@ public class ManageLevel7 : MonoBehaviour
     {
         // Whole seconds left before the mission starts: at 3.7 s it shows 6, at 9.5 s it shows 0.
         // After 10 s the value is negative and the label stops changing.
-        int num = 9 - (int) Time.timeSinceLevelLoad;
-        if (num >= 0)
+        int timeleft = 9 - (int) Time.timeSinceLevelLoad;
+        if (timeleft >= 0)
         {
-            this.sincelevelload.text = "Mission starts in " + num + " seconds...";
-            if (num == 0 && Time.timeScale > 0f)
+            this.sincelevelload.text = "Mission starts in " + timeleft + " seconds...";
+            if (timeleft == 0 && Time.timeScale > 0f)
             {
                 this.playbuttonrelease();
             }
@@ -198,7 +198,7 @@ public class ManageLevel7 : MonoBehaviour
     {
         if (!GlobalInfo.MainGameInfo.missionend)
         {
-            string empty = string.Empty;
+            string message = string.Empty;
             this.player.GetComponent<FPSInputController>().enabled = false;
             this.player.GetComponent<TouchController>().enabled = false;
             this.player.GetComponent<GunHanddle>().CurrentGun.gameObject.SetActive(false);
@@ -230,7 +230,7 @@ public class ManageLevel7 : MonoBehaviour
                     }
                     this.headshotcountLBfail.text = this.headshotcount.ToString();
                     this.bodyshotcountLBfail.text = this.bodyshotcount.ToString();
-                    empty = "Your F 16 has been destroyed.";
+                    message = "Your F 16 has been destroyed.";
                     break;
 
                 case GlobalInfo.MissionEndState.fail_NotAllEnemyHeadshot:
@@ -256,7 +256,7 @@ public class ManageLevel7 : MonoBehaviour
                     }
                     this.headshotcountLBfail.text = this.headshotcount.ToString();
                     this.bodyshotcountLBfail.text = this.bodyshotcount.ToString();
-                    empty = "Head shots missed";
+                    message = "Head shots missed";
                     base.Invoke("doActiveFail", 1.5f);
                     if (this.fly)
                     {
@@ -281,13 +281,13 @@ public class ManageLevel7 : MonoBehaviour
                     {
                         this.enemybullet.enabled = false;
                     }
-                    empty = "Excellent! \n Good job";
+                    message = "Excellent! \n Good job";
                     break;
             }
 
             // Both labels get the same text; only the panel shown for this outcome displays it.
-            this.missccmessage.text = empty;
-            this.missfailmessage.text = empty;
+            this.missccmessage.text = message;
+            this.missfailmessage.text = message;
             // Only success sets missionsuccess, and then the fail panel is kept hidden.
             if (this.missionsuccess)
             {

@@ -42,8 +42,8 @@ public class MoverMissile : MonoBehaviour {
 	private float 	timeCount ;
 	private Camera 	maincamera ;
 	private GameObject[] enemy ;
-	private GameObject temp;
-	private bool bflag ;
+	private GameObject virtualTarget;
+	private bool launched ;
 	
 	public MissileInfo currentMissile;
 	public Texture2D range;
@@ -57,8 +57,8 @@ public class MoverMissile : MonoBehaviour {
 		Destroy(gameObject,LifeTime);
 		
 		//自动瞄准的时候，建立一个虚拟的靶子
-		temp = new GameObject("Target");
-		Destroy(temp,LifeTime);
+		virtualTarget = new GameObject("Target");
+		Destroy(virtualTarget,LifeTime);
 		 
 		//destory the track particle
 		Destroy(trail,15);
@@ -93,7 +93,7 @@ public class MoverMissile : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Until bflag is set, the crosshair point does not become the target.
+	/// Until launched is set, the crosshair point does not become the target.
 	/// </summary>
 	IEnumerator OnAction()
 	{
@@ -118,7 +118,7 @@ public class MoverMissile : MonoBehaviour {
 				target = enemy[0];
 			}
 		}
-		bflag = true;
+		launched = true;
 	}
 	
 	
@@ -133,17 +133,17 @@ public class MoverMissile : MonoBehaviour {
 		RaycastHit hit;
 		if(Physics.Raycast(ray,out hit,Mathf.Infinity))
 		{
-			// temp follows whatever lies under the screen centre.
-			temp.transform.position = hit.point;
-			if(bflag)
+			// virtualTarget follows whatever lies under the screen centre.
+			virtualTarget.transform.position = hit.point;
+			if(launched)
 			{
 				if(currentMissile == MissileInfo.Tomahock){
-					target = temp;
+					target = virtualTarget;
 				}
 				else if(currentMissile == MissileInfo.Enemy && GameObject.Find("F16_Fighter"))
 				{
-					temp.transform.position = GameObject.Find("F16_Fighter").transform.position;
-					target = temp;
+					virtualTarget.transform.position = GameObject.Find("F16_Fighter").transform.position;
+					target = virtualTarget;
 				}
 			}
 		}
@@ -239,7 +239,7 @@ public class MoverMissile : MonoBehaviour {
 				trail.transform.parent = null;
 				Destroy(trail,0.7f);
 				Destroy(this.gameObject);
-				Destroy(temp);
+				Destroy(virtualTarget);
 				Resources.UnloadUnusedAssets();
 			}
 			
@@ -256,7 +256,7 @@ public class MoverMissile : MonoBehaviour {
 				particle.parent = null;
 				Destroy(particle.gameObject,2);
 				Destroy(this.gameObject);
-				Destroy(temp);
+				Destroy(virtualTarget);
 				Resources.UnloadUnusedAssets(); 
 			}
 		}else  if(currentMissile == MissileInfo.Patriot)
@@ -270,8 +270,8 @@ public class MoverMissile : MonoBehaviour {
 					
 					// Dot above 0.8 keeps only enemies within about 37 degrees of the camera's
 					// view direction.
-					float dirino = Vector3.Dot (Camera.main.transform.forward, (enemylist[i].transform.position - Camera.main.transform.position).normalized);
-					if(enemylist[i] && dirino >0.8f)
+					float dotValue = Vector3.Dot (Camera.main.transform.forward, (enemylist[i].transform.position - Camera.main.transform.position).normalized);
+					if(enemylist[i] && dotValue >0.8f)
 					{
 						float distance2 = Vector3.Distance(enemylist[i].transform.position,Camera.main.transform.position);
 						if(distance > distance2)
@@ -289,14 +289,14 @@ public class MoverMissile : MonoBehaviour {
 					{
 						Destroy(this.gameObject);
 						Destroy(target);
-						Destroy(temp);
+						Destroy(virtualTarget);
 						Instantiate(patriotExplosion, transform.position , Quaternion.identity);
 					}
 				}
 				else{
 						// With no enemy in view the missile self-destructs at once.
 						Destroy(this.gameObject);
-						Destroy(temp);
+						Destroy(virtualTarget);
 					Instantiate(patriotExplosion,transform.position , Quaternion.identity);}
 			}
 		}

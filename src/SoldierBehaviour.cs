@@ -49,9 +49,9 @@ public class SoldierBehaviour : MonoBehaviour
 
         Vector3 targetPos = new Vector3(target.position.x, transform.position.y, target.position.z);
 
-        float tmp = Vector3.Dot(Camera.main.transform.forward, (transform.position - target.position).normalized);
+        float dotValue = Vector3.Dot(Camera.main.transform.forward, (transform.position - target.position).normalized);
 
-        if (tmp >= 0.75f)
+        if (dotValue >= 0.75f)
         {
             inRange = true;
         }
@@ -76,16 +76,16 @@ public class SoldierBehaviour : MonoBehaviour
                 if (Vector3.Distance(transform.position, nextTarget) < 30)
                 {
                     bool found = false;
-                    int tmpIndex = 0;
+                    int nextIndex = 0;
 
                     while (!found)
                     {
-                        tmpIndex = Random.Range(0, wayPoints.Length);
-                        if (tmpIndex != currentIndex || wayPoints.Length < 2)
+                        nextIndex = Random.Range(0, wayPoints.Length);
+                        if (nextIndex != currentIndex || wayPoints.Length < 2)
                         {
                             found = true;
                         }
-                        currentIndex = tmpIndex;
+                        currentIndex = nextIndex;
                     }
                     shootingActionFlag = true;
 

@@ -465,7 +465,7 @@ public class TerrorBehaviour : MonoBehaviour
 		}
 	}
 	
-	public void DeadAction(bool bFlag)
+	public void DeadAction(bool shootState)
 	{
 		// Guarded so the death sequence runs only once.
 		if(false == dead)
