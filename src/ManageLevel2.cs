@@ -161,7 +161,7 @@ public class ManageLevel2 : MonoBehaviour
 		
 				theCommand.pathNo = 0;
 				theCommand.pathType = (int)PathType.Missionstart_path;
-				theCommand.commandNo = 0;
+				theCommand.commandNo = (int)CommandNo.CMD_IDLE;
 
 				sitTerror.SendMessage ("doCommand", theCommand, SendMessageOptions.DontRequireReceiver);
 				disableaiactionstart = true;
@@ -174,7 +174,7 @@ public class ManageLevel2 : MonoBehaviour
 				AICommand theCommand = new AICommand();
 				
 				theCommand.pathType = (int)PathType.Missionstart_path;
-				theCommand.commandNo = 0;
+				theCommand.commandNo = (int)CommandNo.CMD_IDLE;
 				theCommand.pathNo = 0;
 				
 				sleepTerror.SendMessage ("doCommand", theCommand, SendMessageOptions.DontRequireReceiver);
@@ -392,14 +392,14 @@ public class ManageLevel2 : MonoBehaviour
 		
 		switch (curCommandNo)
 		{
-		case 0:
+		case (int)CommandNo.CMD_IDLE:
 			theCommand.pathType = (int)PathType.PatrolPath;
 			theCommand.commandNo = (int)CommandNo.CMD_WALK;
 			theCommand.pathNo = 0;
 			
 			terror.SendMessage ("doCommand", theCommand, SendMessageOptions.DontRequireReceiver);
 			break;
-		case 1:
+		case (int)CommandNo.CMD_WALK:
 			theCommand.pathType = (int)PathType.PatrolPath;
 			theCommand.commandNo = (int)CommandNo.CMD_IDLE;
 			theCommand.pathNo = 1;

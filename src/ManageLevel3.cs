@@ -165,7 +165,7 @@ public class ManageLevel3 : MonoBehaviour
 				
 				theCommand.pathNo = 0;
 				theCommand.pathType = (int)PathType.Missionstart_path;
-				theCommand.commandNo = 0;
+				theCommand.commandNo = (int)CommandNo.CMD_IDLE;
 				
 				sleepTerror.SendMessage ("doCommand", theCommand, SendMessageOptions.DontRequireReceiver);
 				
@@ -389,14 +389,14 @@ public class ManageLevel3 : MonoBehaviour
 		
 		switch (curCommandNo)
 		{
-		case 0:
+		case (int)CommandNo.CMD_IDLE:
 			theCommand.pathType = (int)PathType.PatrolPath;
 			theCommand.commandNo = (int)CommandNo.CMD_WALK;
 			theCommand.pathNo = 0;
 			
 			terror.SendMessage ("doCommand", theCommand, SendMessageOptions.DontRequireReceiver);
 			break;
-		case 1:
+		case (int)CommandNo.CMD_WALK:
 			theCommand.pathType = (int)PathType.PatrolPath;
 			theCommand.commandNo = (int)CommandNo.CMD_IDLE;
 			theCommand.pathNo = 1;

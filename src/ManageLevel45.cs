@@ -193,8 +193,8 @@ public class ManageLevel45 : MonoBehaviour
 				
 		   GlobalInfo.AICommand cmd = new GlobalInfo.AICommand();
             cmd.pathNo = 0;
-            cmd.pathType = 4;
-            cmd.commandNo = 0;
+            cmd.pathType = (int)GlobalInfo.PathType.Missionstart_path;
+            cmd.commandNo = (int)GlobalInfo.CommandNo.CMD_IDLE;
 
             sleepTerror.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
             sitTerror.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
@@ -504,17 +504,17 @@ public class ManageLevel45 : MonoBehaviour
         switch (curcommand)
         {
 
-            case 0:
+            case (int)GlobalInfo.CommandNo.CMD_IDLE:
 
-                cmd.pathType = 1;
-                cmd.commandNo = 1;
+                cmd.pathType = (int)GlobalInfo.PathType.PatrolPath;
+                cmd.commandNo = (int)GlobalInfo.CommandNo.CMD_WALK;
                 cmd.pathNo = 0;
                 terror.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
                 break;
 
-            case 1:
-                cmd.pathType = 1;
-                cmd.commandNo = 0;
+            case (int)GlobalInfo.CommandNo.CMD_WALK:
+                cmd.pathType = (int)GlobalInfo.PathType.PatrolPath;
+                cmd.commandNo = (int)GlobalInfo.CommandNo.CMD_IDLE;
                 cmd.pathNo = 1;
                 terror.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
                 break;

@@ -136,8 +136,8 @@ public class ManageLevel5 : MonoBehaviour
         //AIinstruction.
        GlobalInfo.AICommand cmd = new GlobalInfo.AICommand();
         cmd.pathNo = 0;
-        cmd.pathType = 1;
-        cmd.commandNo = 0;
+        cmd.pathType = (int)GlobalInfo.PathType.PatrolPath;
+        cmd.commandNo = (int)GlobalInfo.CommandNo.CMD_IDLE;
 
 
         newsoldier.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
@@ -237,17 +237,17 @@ public class ManageLevel5 : MonoBehaviour
         switch (curcommand)
         {
 
-            case 0:
+            case (int)GlobalInfo.CommandNo.CMD_IDLE:
 
-                cmd.pathType = 1;
-                cmd.commandNo = 1;
+                cmd.pathType = (int)GlobalInfo.PathType.PatrolPath;
+                cmd.commandNo = (int)GlobalInfo.CommandNo.CMD_WALK;
                 cmd.pathNo = 1;
                 terror.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
                 break;
 
-            case 1:
-                cmd.pathType = 1;
-                cmd.commandNo = 0;
+            case (int)GlobalInfo.CommandNo.CMD_WALK:
+                cmd.pathType = (int)GlobalInfo.PathType.PatrolPath;
+                cmd.commandNo = (int)GlobalInfo.CommandNo.CMD_IDLE;
                 cmd.pathNo = 0;
                 terror.SendMessage("doCommand", cmd, SendMessageOptions.DontRequireReceiver);
                 break;

@@ -97,8 +97,8 @@ public class ShepheredBehaviour : MonoBehaviour
 	IEnumerator IdleAction()
 	{
 		idleActionFlag = true;
-		// The integer upper bound is exclusive, giving 0 to 2, one per idle clip name.
-		string name = idleActionNames[Random.Range(0, 3)];
+		// The integer upper bound is exclusive, giving one index per idle clip name.
+		string name = idleActionNames[Random.Range(0, idleActionNames.Length)];
 		
 		animation.CrossFade(name);
 		yield return new WaitForSeconds(animation.GetClip(name).length);

@@ -279,8 +279,8 @@ public class TerrorBehaviour : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Follows waypoints until within 1.5 units of the last one, then acts once by path type: 0
-	/// checks and reports, 1 attacks, 2 reports an escape. The loop then ends.
+	/// Follows waypoints until within 1.5 units of the last one, then acts once by path type: HIDE
+	/// checks and reports, ATTACK attacks, RUN reports an escape. The loop then ends.
 	/// </summary>
 	IEnumerator movealongPathandTakeAction()
 	{
@@ -295,7 +295,7 @@ public class TerrorBehaviour : MonoBehaviour
 				{
 					switch(currentPathType)
 					{
-					case 0:
+					case (int)GlobalInfo.TerroristCommandPathType.HIDE:
 						if (dead == false)
 						{
 							// String names are case-sensitive, so this runs Checking, which
@@ -305,7 +305,7 @@ public class TerrorBehaviour : MonoBehaviour
 						}
 						
 						break;
-					case 1:
+					case (int)GlobalInfo.TerroristCommandPathType.ATTACK:
 						if (dead == false && stopAttack == false)
 						{
 							yield return StartCoroutine("AttackPlayer");
@@ -313,7 +313,7 @@ public class TerrorBehaviour : MonoBehaviour
 						}
 						
 						break;
-					case 2:
+					case (int)GlobalInfo.TerroristCommandPathType.RUN:
 						if(dead == false)
 						{
 							animation.Stop();
