@@ -190,11 +190,11 @@ public class ManageLevel7 : MonoBehaviour
         yield return new WaitForSeconds(1f);
     }
 
-  /// <summary>
-  /// Ends the mission once: missionend is set at the end, and later calls do nothing. Player input
-  /// and the gun are disabled for every outcome.
-  /// </summary>
-  private void processGame(GlobalInfo.MissionEndState endstate)
+    /// <summary>
+    /// Ends the mission once: missionend is set at the end, and later calls do nothing. Player input
+    /// and the gun are disabled for every outcome.
+    /// </summary>
+    private void processGame(GlobalInfo.MissionEndState endstate)
     {
         if (!GlobalInfo.MainGameInfo.missionend)
         {
