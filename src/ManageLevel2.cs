@@ -15,7 +15,7 @@ public class ManageLevel2 : MonoBehaviour
 	private bool sleepTerror_deadState;
 
 	private bool sitTerror_aliveState = true;
-	private bool sleepTerror_alvieState = true;
+	private bool sleepTerror_aliveState = true;
 
 	public GameObject levelClear;
 	public GameObject levelFail;
@@ -131,7 +131,7 @@ public class ManageLevel2 : MonoBehaviour
 				processGame (GlobalInfo.MissionEndState.time_over);
 				return;
 			}
-			else if (!sitTerror_aliveState && !sleepTerror_alvieState)
+			else if (!sitTerror_aliveState && !sleepTerror_aliveState)
 			{
 				if (sitTerror_deadState && sleepTerror_deadState)
 					processGame (GlobalInfo.MissionEndState.success_allEnemyheadshot);
@@ -142,7 +142,7 @@ public class ManageLevel2 : MonoBehaviour
 		#endregion
 
 		#region choice camera moving
-		if (sitTerror_aliveState && sleepTerror_alvieState)
+		if (sitTerror_aliveState && sleepTerror_aliveState)
 		{
 			actCameraflag = false;
 		}		
@@ -319,7 +319,7 @@ public class ManageLevel2 : MonoBehaviour
 	{
 		string name = res.name;
 		bool shootstate = res.shootstate;
-		if (sitTerror_aliveState == false && sleepTerror_alvieState == false)
+		if (sitTerror_aliveState == false && sleepTerror_aliveState == false)
 			return;
 		if (shootstate)
 		{
@@ -344,10 +344,10 @@ public class ManageLevel2 : MonoBehaviour
 			}
 			break;
 		case "SleepTerror":
-			if (sleepTerror_alvieState == true)
+			if (sleepTerror_aliveState == true)
 			{
 				sleepTerror_deadState = shootstate;
-				sleepTerror_alvieState = false;
+				sleepTerror_aliveState = false;
 			}
 			break;
 		}

@@ -18,10 +18,10 @@ public class ManageLevel3 : MonoBehaviour
 
 	private bool sleepTerror_runawaystate;
 	private bool sitTerror_runawaystate;
-	private bool newsolder_runawaystate;
+	private bool newsoldier_runawaystate;
 
 	private bool sitTerror_aliveState = true;
-	private bool sleepTerror_alvieState = true;
+	private bool sleepTerror_aliveState = true;
 	private bool newsoldier_aliveState = true;
 
     private int deadcount = 3;
@@ -127,7 +127,7 @@ public class ManageLevel3 : MonoBehaviour
 				processGame (GlobalInfo.MissionEndState.time_over);
 				return;
 			}
-			else if (!sitTerror_aliveState && !sleepTerror_alvieState && !newsoldier_aliveState)
+			else if (!sitTerror_aliveState && !sleepTerror_aliveState && !newsoldier_aliveState)
 			{
 				if (sitTerror_deadState && sleepTerror_deadState && newsoldier_deadState)
 					processGame (GlobalInfo.MissionEndState.success_allEnemyheadshot);
@@ -138,7 +138,7 @@ public class ManageLevel3 : MonoBehaviour
 		#endregion
 		
 		#region choice camera moving
-		if (sitTerror_aliveState && sleepTerror_alvieState)
+		if (sitTerror_aliveState && sleepTerror_aliveState)
 		{
 			actCameraflag = false;
 		}
@@ -146,7 +146,7 @@ public class ManageLevel3 : MonoBehaviour
 		{
 			actCameraflag = false;
 		}
-		else if (sleepTerror_alvieState && newsoldier_aliveState)
+		else if (sleepTerror_aliveState && newsoldier_aliveState)
 		{
 			actCameraflag = false;
 		}		
@@ -314,7 +314,7 @@ public class ManageLevel3 : MonoBehaviour
 	{
 		string name = res.name;
 		bool shootstate = res.shootstate;
-		if (sitTerror_aliveState == false && sleepTerror_alvieState == false && newsoldier_aliveState == false)
+		if (sitTerror_aliveState == false && sleepTerror_aliveState == false && newsoldier_aliveState == false)
 			return;
 		if (shootstate)
 		{
@@ -339,10 +339,10 @@ public class ManageLevel3 : MonoBehaviour
 			}
 			break;
 		case "SleepTerror":
-			if (sleepTerror_alvieState == true)
+			if (sleepTerror_aliveState == true)
 			{
 				sleepTerror_deadState = shootstate;
-				sleepTerror_alvieState = false;
+				sleepTerror_aliveState = false;
 			}
 			break;
 		case "NewSoldier":

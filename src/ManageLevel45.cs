@@ -22,10 +22,10 @@ public class ManageLevel45 : MonoBehaviour
 	private bool talking_deadState = false;
     private bool sleepTerror_runawaystate=false;
     private bool sitTerror_runawaystate=false;
-    private bool newsolder_runawaystate=false;
+    private bool newsoldier_runawaystate=false;
 	private bool talking_runawaystate=false;
     private bool sitTerror_aliveState=true;
-    private bool sleepTerror_alvieState=true;
+    private bool sleepTerror_aliveState=true;
     private bool newsoldier_aliveState=true;
 	private bool talking_aliveState=true;
     private int deadcount=4;
@@ -410,12 +410,12 @@ public class ManageLevel45 : MonoBehaviour
 				break;
 			case "SleepTerror":
 				
-                 if (!this.sleepTerror_alvieState)
+                 if (!this.sleepTerror_aliveState)
                 {
                     return;
                 }
                 this.sleepTerror_deadState=headshot;
-				this.sleepTerror_alvieState=false;
+				this.sleepTerror_aliveState=false;
 				deadcount--;
 				break;
 			case "NewSoldier":

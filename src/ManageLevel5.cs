@@ -26,7 +26,7 @@ public class ManageLevel5 : MonoBehaviour
 
     //alive state for ai
     private bool sitTerror_aliveState = true;
-    private bool sleepTerror_alvieState = true;
+    private bool sleepTerror_aliveState = true;
     private bool newsoldier_aliveState = true;
     private bool sitTerror3_aliveState=true;
 	 private bool sitTerror2_aliveState=true;
@@ -459,7 +459,7 @@ public class ManageLevel5 : MonoBehaviour
     {
         string name = res.name;
         bool headshot = res.shootstate;
-        bool ifalive=(sitTerror_aliveState==true)||(sleepTerror_alvieState==true)||(newsoldier_aliveState==true)||(sitTerror3_aliveState==true)||(sitTerror2_aliveState==true);
+        bool ifalive=(sitTerror_aliveState==true)||(sleepTerror_aliveState==true)||(newsoldier_aliveState==true)||(sitTerror3_aliveState==true)||(sitTerror2_aliveState==true);
 		
 		if(!ifalive)
 		return;
@@ -497,14 +497,14 @@ public class ManageLevel5 : MonoBehaviour
 				
 				
 				 case "SleepTerrorTruck":
-                if (!sleepTerror_alvieState)
+                if (!sleepTerror_aliveState)
                 {
                     break;
                 }
 
                 this.sleepTerror_deadState = headshot;
 
-                this.sleepTerror_alvieState = false;
+                this.sleepTerror_aliveState = false;
 				deadcount--;
 
                 break;

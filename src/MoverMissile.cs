@@ -23,7 +23,7 @@ public class MoverMissile : MonoBehaviour {
 	//Locking and row
 	public bool 	Seeker;//是否是智能导弹
 	private bool 	locked = false;
-	private int 	timetorock = 0;
+	private int 	timetolock = 0;
 	
 	//speed and damping
 	public float 	damping=3;
@@ -149,8 +149,8 @@ public class MoverMissile : MonoBehaviour {
 		}
 		if(Seeker)
 		{
-			// timetorock counts physics steps: 4000 at the default 0.02 s step is 80 s.
-			if(timetorock > DulationLock)
+			// timetolock counts physics steps: 4000 at the default 0.02 s step is 80 s.
+			if(timetolock > DulationLock)
 			{
 				if(!locked &&  !target)
 				{
@@ -179,7 +179,7 @@ public class MoverMissile : MonoBehaviour {
 			  		 }
 				}//end if
 			  }else{
-				timetorock ++;
+				timetolock ++;
 			}
 			
 			if(!target){
