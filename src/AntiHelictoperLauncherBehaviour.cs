@@ -72,7 +72,7 @@ public class AntiHelictoperLauncherBehaviour : MonoBehaviour {
 	}
 	IEnumerator ShotAction() {
 		GameObject antiHeliBullet = (GameObject)Instantiate(bullet, shotPos.position, Quaternion.identity);
-		antiHeliBullet.transform.LookAt(helicopter.transform.position);
+		antiHeliBullet.transform.LookAt(helicopter.position);
 		yield return new WaitForSeconds(shotDelay);
 		shotFlag = false;
 	}

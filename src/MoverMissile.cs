@@ -189,7 +189,7 @@ public class MoverMissile : MonoBehaviour {
 				// damping grows by 1 each step while a target is held, so turning tightens over
 				// time.
 				damping ++;
-				Quaternion guidinglocalRotation  =Quaternion.LookRotation(target.transform.position - transform.transform.position);
+				Quaternion guidinglocalRotation  =Quaternion.LookRotation(target.transform.position - transform.position);
 				transform.rotation =  Quaternion.Slerp(transform.rotation,guidinglocalRotation,Time.fixedDeltaTime * damping);
 				Vector3 dirCtoO = (target.transform.position - transform.position).normalized;
 				float dotValue = Vector3.Dot(dirCtoO,transform.forward);
